@@ -60,7 +60,7 @@ public static class Scene
         "wheelPaintingButtonsParent", "windowsButtonsParent", "metalPlatingButtonsParent", "performanceButtonsParent",
     };
 
-    // Pivots and effects sit inside the panel that shows them.
+    // Pivots, effects and selector arrows sit inside the panel that shows them.
     static readonly Dictionary<string, string> parents = new Dictionary<string, string>
     {
         { "confirmationPivot", "confirmationParent" }, { "notEnoughCashPivot", "notEnoughCashParent" },
@@ -69,6 +69,8 @@ public static class Scene
         { "unlockedPivot", "unlockedParent" }, { "unlockedVortex", "unlockedParent" }, { "confirmPivot", "confirmParent" },
         { "bankAskPivot", "notEnoughCashParent" }, { "rewardedAdAskPivot", "notEnoughCashParent" },
         { "unlockPerformanceConfirmationPivot", "unlockPerformanceConfirmation" },
+        { "selectorUpArrow", "selectorDotsParent" }, { "selectorDownArrow", "selectorDotsParent" },
+        { "partSelectorDots", "selectorDotsParent" },
     };
 
     // The tuning shop's button lists: the field, the parent it sits in and the button names.
