@@ -300,11 +300,19 @@ public static class TheManager
         Texture2D vinyl = Resources.Load<Texture2D>("Vinyls/" + PlayerPrefs.GetString(currentCar + "CurrentVinylType").Replace("Vinyls", "") + "/" + PlayerPrefs.GetString(currentCar + "CurrentVinylName"));
         Color vinylColor = PlayerPrefsX.GetColor(currentCar + "CurrentVinylColor");
 
-        foreach (Material material in new Material[] { backBumperMat, frontBumperMat, sidePanelMat, wideBodyMat, doorMat, hoodMat, roofMat, bagMat })
+        foreach (Material material in BodyPanelMaterials())
         {
             material.SetTexture("_OverlayMainTex", vinyl);
             material.SetColor("_OverlayColor", vinylColor);
         }
+    }
+
+    /// <summary>
+    /// The body panels that full-body paint and vinyls cover.
+    /// </summary>
+    internal static Material[] BodyPanelMaterials()
+    {
+        return new Material[] { backBumperMat, frontBumperMat, sidePanelMat, wideBodyMat, doorMat, hoodMat, roofMat, bagMat };
     }
 
     static void SetPart(Material material, string part)

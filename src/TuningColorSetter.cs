@@ -33,7 +33,7 @@ public class TuningColorSetter : MonoBehaviour
         switch (paintingType)
         {
             case "fullBody":
-                foreach (Material material in BodyMaterials())
+                foreach (Material material in TheManager.BodyPanelMaterials())
                 {
                     Paint(material, picked);
                 }
@@ -42,7 +42,7 @@ public class TuningColorSetter : MonoBehaviour
                 Paint(materialToSet, picked);
                 break;
             case "vinyl":
-                foreach (Material material in BodyMaterials())
+                foreach (Material material in TheManager.BodyPanelMaterials())
                 {
                     material.SetColor("_OverlayColor", new Color(picked.r, picked.g, picked.b, transparency));
                 }
@@ -64,7 +64,7 @@ public class TuningColorSetter : MonoBehaviour
                 materialToSet.color = picked;
                 break;
             case "metallicFull":
-                foreach (Material material in BodyMaterials())
+                foreach (Material material in TheManager.BodyPanelMaterials())
                 {
                     Plate(material);
                 }
@@ -85,10 +85,5 @@ public class TuningColorSetter : MonoBehaviour
     {
         material.SetFloat("_Glossiness", softness);
         material.SetFloat("_Metallic", metallic);
-    }
-
-    static Material[] BodyMaterials()
-    {
-        return new Material[] { TheManager.backBumperMat, TheManager.frontBumperMat, TheManager.sidePanelMat, TheManager.wideBodyMat, TheManager.doorMat, TheManager.hoodMat, TheManager.roofMat, TheManager.bagMat };
     }
 }
