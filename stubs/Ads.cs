@@ -34,8 +34,6 @@ namespace AppAdvisory.Ads
     {
         static bool watchNext;
 
-        public int interstitialsShown { get; private set; }
-
         // Stand-in only, for tests: the next rewarded video (one) counts as watched.
         public static void WatchNextVideo()
         {
@@ -44,7 +42,6 @@ namespace AppAdvisory.Ads
 
         public void ShowInterstitial()
         {
-            interstitialsShown++;
             Debug.Log("AdsManager: interstitial requested (no ad network).");
         }
 

@@ -13,10 +13,6 @@ namespace UnityEngine
     {
         public static float time { get { return (float)EngineLoop.time; } }
         public static float deltaTime { get { return EngineLoop.FrameTime * EngineLoop.timeScale; } }
-        public static float unscaledTime { get { return (float)EngineLoop.realtime; } }
-        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)EngineLoop.realtime; } }
-        public static int frameCount { get { return EngineLoop.frameCount; } }
 
         public static float timeScale
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioClip and AudioSource (silent; they only keep track of what would play).
+// Stand-in for the Unity engine: AudioClip and AudioSource (silent: nothing plays).
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -19,26 +19,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool playing;
-        double startedAt;
-
         public AudioClip clip { get; set; }
 
         public bool loop { get; set; }
 
-        public float volume { get; set; } = 1f;
-
-        public bool isPlaying { get { return playing && clip != null && (loop || EngineLoop.time - startedAt < clip.length); } }
-
         public void Play()
         {
-            playing = clip != null;
-            startedAt = EngineLoop.time;
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

@@ -65,11 +65,8 @@ public class UISlider : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public GameObject centeredObject;
-
     public void CenterOn(Transform target)
     {
-        centeredObject = target != null ? target.gameObject : null;
     }
 }
 

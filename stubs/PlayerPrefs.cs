@@ -43,23 +43,9 @@ namespace UnityEngine
             values[key] = value ?? "";
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             values.Clear();
-        }
-
-        public static void Save()
-        {
         }
 
         // Stand-in only: replaces the values with the file's; a missing file starts empty.

@@ -81,11 +81,6 @@ namespace UnityEngine
         {
             return textures.TryGetValue(propertyName, out Texture value) ? value : null;
         }
-
-        public bool HasProperty(string propertyName)
-        {
-            return floats.ContainsKey(propertyName) || colors.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
-        }
     }
 
     public class Texture : Object
@@ -127,19 +122,6 @@ namespace UnityEngine
         {
             get { return (Material[])materials.Clone(); }
             set { materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return materials.Length > 0 ? materials[0] : null; }
-            set
-            {
-                if (materials.Length == 0)
-                {
-                    materials = new Material[1];
-                }
-                materials[0] = value;
-            }
         }
     }
 
