@@ -879,8 +879,8 @@ public class CarShopManager : MonoBehaviour
 
     public void SendCarToGarage()
     {
-        // Saves the car first entered this scene as the current car.
-        PlayerPrefs.SetString(TheManager.currentPlayerName + "CurrentCarID", enteredCarID);
+        // Saves the car just bought as the current car, the one its CurrentCarNo copy belongs to.
+        PlayerPrefs.SetString(TheManager.currentPlayerName + "CurrentCarID", currentCarID);
 
         purchasedParent.SetActive(false);
         purchaseButton.isEnabled = false;

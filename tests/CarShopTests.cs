@@ -256,7 +256,7 @@ public class CarShopTests
     }
 
     [Fact]
-    public void DeliveringSavesTheEnteredCarAndTheFadersGo()
+    public void DeliveringSavesTheBoughtCarAndTheFadersGo()
     {
         MonoBehaviour shop = Open("CarShop");
         Assert.True(Shown(shop, "startFader"));
@@ -266,8 +266,11 @@ public class CarShopTests
         Click(shop, "DestroyFader");
         Assert.True(Field<GameObject>(shop, "startFader") == null);
 
-        Click(shop, "currentDirection=1", "UpdateShowingCar", "SendCarToGarage");
-        Assert.Equal("010", PlayerPrefs.GetString("CurrentCarID"));
+        Click(shop, "currentDirection=1", "UpdateShowingCar", "AskConfirmation", "PurchaseCar", "SendCarToGarage");
+        Assert.Equal("020", PlayerPrefs.GetString("CurrentCarID"));
+        TheManager.GetCurrentCarValues(true);
+        Assert.Equal("0201", TheManager.currentCar);
+        Assert.Equal("Stock", TheManager.currentRimType);
         Assert.False(Shown(shop, "purchasedParent"));
         Assert.True(On(shop, "lookButton"));
     }
