@@ -1029,8 +1029,10 @@ public class CarShopManager : MonoBehaviour
 
     public void CloseMarket()
     {
-        // Hands rendering back to the screen before the frozen image is hidden.
+        // Hands rendering back to the screen and frees the frozen frame's texture (the next open
+        // makes a new one) before the frozen image is hidden.
         mainCamera.targetTexture = null;
+        Destroy(renderTexture);
         mainCamera.enabled = true;
         renderedTextureObject.SetActive(false);
 

@@ -803,8 +803,10 @@ public partial class TuningManager : MonoBehaviour {
 	public void CloseMarket()
 	{
 		// The camera is taken off the render texture before it is enabled again, or it would keep
-		// drawing into the hidden texture instead of the screen.
+		// drawing into the hidden texture instead of the screen. The texture is then freed; the
+		// next open makes a new one.
 		mainCamera.targetTexture = null;
+		Destroy(renderTexture);
 		mainCamera.enabled = true;
 		renderedTextureObject.SetActive(false);
 		

@@ -246,8 +246,10 @@ public class CarShopTests
         Assert.Equal(6f, camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().blurSize);
         Assert.True(Shown(shop, "renderedTextureObject"));
         Assert.False(camera.enabled);
+        Texture frozenFrame = Field<GameObject>(shop, "renderedTextureObject").GetComponent<UITexture>().mainTexture;
 
         Click(shop, "CloseMarket");
+        Assert.True(frozenFrame == null);
         Assert.False(TheManager.marketParent.activeSelf);
         Assert.True(Shown(shop, "mainButtonsParent"));
         Assert.True(camera.enabled);

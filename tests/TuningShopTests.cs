@@ -411,7 +411,9 @@ public class TuningShopTests
         Click(shop, "OpenMarket");
         Assert.True(TheManager.marketParent.activeSelf);
         Assert.False(Shown(shop, "tuningParent") || On(shop, "openMarketButton"));
+        Texture frozenFrame = Field<GameObject>(shop, "renderedTextureObject").GetComponent<UITexture>().mainTexture;
         Click(shop, "CloseMarket");
+        Assert.True(frozenFrame == null);
         Assert.True(Shown(shop, "tuningParent") && On(shop, "openMarketButton"));
         Assert.False(TheManager.marketParent.activeSelf || Shown(shop, "mainParent"));
 
