@@ -235,8 +235,8 @@ public partial class TuningManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A reward adds 500 cash and restarts the cooldown, and it closes the shortfall dialog without
-    /// re-enabling the back button.
+    /// A reward adds 500 cash and restarts the cooldown, and it closes the shortfall dialog and
+    /// re-enables the back button that AskConfirmation disabled.
     /// </summary>
     void RewardVideoNotEnoughCash(bool isSuccess)
     {
@@ -249,7 +249,7 @@ public partial class TuningManager : MonoBehaviour
 
             RewardedAdTimer.value = 0;
             RewardedAdTimer.startedTime = Time.time;
-            notEnoughCashParent.SetActive(false);
+            DisableNotEnoughCash();
         }
     }
 

@@ -360,6 +360,11 @@ public class TuningShopTests
         Assert.False(Shown(shop, "notEnoughCashParent"));
         Assert.True(On(shop, "backButton"));
 
+        AdsManager.WatchNextVideo();
+        Click(shop, "AskConfirmation", "NotEnoughCashNo", "ShowRewardedVideoNotEnoughCash");
+        Assert.False(Shown(shop, "notEnoughCashParent"));
+        Assert.True(On(shop, "backButton"));
+
         RewardedAdTimer.value = 0;
         Click(shop, "AskConfirmation", "NotEnoughCashNo");
         Assert.False(Shown(shop, "notEnoughCashParent"));
