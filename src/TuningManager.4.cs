@@ -652,9 +652,6 @@ public partial class TuningManager : MonoBehaviour {
 
         if (currentTuningType == "Performance")
         {
-            // Starts the unlock cooldown. The locked branch below enables the button again at
-            // once, and the coroutine enables it again after 0.6 s.
-            StartCoroutine(KeepUnlockDisabled());
             // The selector index is relative to the package already installed, so the absolute
             // package number is the offset plus the installed level. For example, installed level
             // 2 with the selector at 1 gives package 3.
@@ -706,6 +703,9 @@ public partial class TuningManager : MonoBehaviour {
                 performanceRequiredLevelLabel.color = TheManager.leagueLabelColors[TheManager.performancePackRequiredLevel(adjustedPerformanceArrayNumber)];
 
             }
+            // Starts the unlock cooldown after the locked branch above has enabled the button, so
+            // the coroutine keeps it disabled for 0.6 s before enabling it again.
+            StartCoroutine(KeepUnlockDisabled());
 
             // Offset 0 is always the installed package, so it shows as installed and has no price.
             if (currentArrayNumber == 0)
