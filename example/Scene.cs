@@ -148,7 +148,7 @@ public static class Scene
                 }
 
                 sceneObject.SetActive(!hidden.Contains(field.Name));
-                field.SetValue(manager, field.FieldType == typeof(GameObject) ? sceneObject : (object)sceneObject.GetComponent(field.FieldType));
+                field.SetValue(manager, field.FieldType == typeof(GameObject) ? sceneObject : sceneObject.GetComponent(field.FieldType));
             }
             else if (field.FieldType == typeof(AudioClip))
             {

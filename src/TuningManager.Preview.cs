@@ -23,10 +23,10 @@ public partial class TuningManager : MonoBehaviour
 			currentArrayNumber = 0;
 			currentRimArrayNumber = 0;
 			currentArrayNumberToRemember = currentRimArrayNumber;
-			stockRimFL[0]=(GameObject)Instantiate(stockRim,currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			stockRimFR[0]=(GameObject)Instantiate(stockRim, currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			stockRimRL[0]=(GameObject)Instantiate(stockRim,currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			stockRimRR[0]=(GameObject)Instantiate(stockRim, currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			stockRimFL[0]=Instantiate(stockRim,currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			stockRimFR[0]=Instantiate(stockRim, currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			stockRimRL[0]=Instantiate(stockRim,currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			stockRimRR[0]=Instantiate(stockRim, currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			showingRimsFL = stockRimFL;
 			showingRimsFR = stockRimFR;
 			showingRimsRL = stockRimRL;
@@ -42,10 +42,10 @@ public partial class TuningManager : MonoBehaviour
 		rimsRR = new GameObject[standardRims.Length];
 		for (i=0;i<standardRims.Length;i++)
 		{
-			rimsFL[i]= (GameObject)Instantiate(standardRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			rimsFR[i] = (GameObject)Instantiate(standardRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			rimsRL[i] = (GameObject)Instantiate(standardRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			rimsRR[i] = (GameObject)Instantiate(standardRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			rimsFL[i]= Instantiate(standardRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			rimsFR[i] = Instantiate(standardRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			rimsRL[i] = Instantiate(standardRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			rimsRR[i] = Instantiate(standardRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			if(TheManager.currentRimType == "Street")
 			{
 				// If no partNo matches, the indices keep their earlier values and no rim in this
@@ -88,10 +88,10 @@ public partial class TuningManager : MonoBehaviour
 		rimsRR = new GameObject[racingRims.Length];
 		for (i=0;i<racingRims.Length;i++)
 		{
-			rimsFL[i]= (GameObject)Instantiate(racingRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			rimsFR[i] = (GameObject)Instantiate(racingRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			rimsRL[i] = (GameObject)Instantiate(racingRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			rimsRR[i] = (GameObject)Instantiate(racingRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			rimsFL[i]= Instantiate(racingRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			rimsFR[i] = Instantiate(racingRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			rimsRL[i] = Instantiate(racingRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			rimsRR[i] = Instantiate(racingRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			if(TheManager.currentRimType == "Racing")
 			{
 				if(racingRims[i].GetComponent<PartProperties>().partNo == TheManager.currentRimID)
@@ -131,10 +131,10 @@ public partial class TuningManager : MonoBehaviour
 		rimsRR = new GameObject[classicRims.Length];
 		for (i=0;i<classicRims.Length;i++)
 		{
-			rimsFL[i]= (GameObject)Instantiate(classicRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			rimsFR[i] = (GameObject)Instantiate(classicRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			rimsRL[i] = (GameObject)Instantiate(classicRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			rimsRR[i] = (GameObject)Instantiate(classicRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			rimsFL[i]= Instantiate(classicRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			rimsFR[i] = Instantiate(classicRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			rimsRL[i] = Instantiate(classicRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			rimsRR[i] = Instantiate(classicRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			if(TheManager.currentRimType == "Classic")
 			{
 				if(classicRims[i].GetComponent<PartProperties>().partNo == TheManager.currentRimID)
@@ -174,10 +174,10 @@ public partial class TuningManager : MonoBehaviour
 		rimsRR = new GameObject[deepRims.Length];
 		for (i=0;i<deepRims.Length;i++)
 		{
-			rimsFL[i]= (GameObject)Instantiate(deepRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			rimsFR[i] = (GameObject)Instantiate(deepRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			rimsRL[i] = (GameObject)Instantiate(deepRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			rimsRR[i] = (GameObject)Instantiate(deepRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			rimsFL[i]= Instantiate(deepRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			rimsFR[i] = Instantiate(deepRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			rimsRL[i] = Instantiate(deepRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			rimsRR[i] = Instantiate(deepRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			if(TheManager.currentRimType == "Deep")
 			{
 				if(deepRims[i].GetComponent<PartProperties>().partNo == TheManager.currentRimID)
@@ -217,10 +217,10 @@ public partial class TuningManager : MonoBehaviour
 		rimsRR = new GameObject[futuristicRims.Length];
 		for (i=0;i<futuristicRims.Length;i++)
 		{
-			rimsFL[i]= (GameObject)Instantiate(futuristicRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			rimsFR[i] = (GameObject)Instantiate(futuristicRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			rimsRL[i] = (GameObject)Instantiate(futuristicRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			rimsRR[i] = (GameObject)Instantiate(futuristicRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			rimsFL[i]= Instantiate(futuristicRims[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			rimsFR[i] = Instantiate(futuristicRims[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			rimsRL[i] = Instantiate(futuristicRims[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			rimsRR[i] = Instantiate(futuristicRims[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			if(TheManager.currentRimType == "Futuristic")
 			{
 				if(futuristicRims[i].GetComponent<PartProperties>().partNo == TheManager.currentRimID)
@@ -327,10 +327,10 @@ public partial class TuningManager : MonoBehaviour
 
 		for (i=0;i<tires.Length;i++)
 		{
-			tiresFL[i]= (GameObject)Instantiate(tires[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
-			tiresFR[i] = (GameObject)Instantiate(tires[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
-			tiresRL[i] = (GameObject)Instantiate(tires[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
-			tiresRR[i] = (GameObject)Instantiate(tires[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
+			tiresFL[i]= Instantiate(tires[i],currentPartKeeper.wheelPositions[0].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[0].transform);
+			tiresFR[i] = Instantiate(tires[i], currentPartKeeper.wheelPositions[1].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[1].transform);
+			tiresRL[i] = Instantiate(tires[i],currentPartKeeper.wheelPositions[2].transform.position, Quaternion.Euler (0f, 0f, 0f), currentPartKeeper.wheelPositions[2].transform);
+			tiresRR[i] = Instantiate(tires[i], currentPartKeeper.wheelPositions[3].transform.position, Quaternion.Euler (0f, 180f, 0f), currentPartKeeper.wheelPositions[3].transform);
 			tireIDs[i] = tires[i].GetComponent<PartProperties>().partNo;
 		}
 	}

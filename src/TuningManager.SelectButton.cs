@@ -1210,14 +1210,14 @@ public partial class TuningManager : MonoBehaviour
                 // The selection always starts on row 0, which is the installed level.
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
                 // The second argument is the distance between the stock level and the installed
                 // level. PackageSelectorName uses it to label each row relative to stock.
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
                 // A row is unlocked if the event level reached is at least the level the package
                 // requires, or if a PlayerPrefs flag equals 1. The flag's key joins the player,
                 // the car, currentPartsName and the level.
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1229,7 +1229,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
         }
         if (partsName == "TRANSMISSION")
         {
@@ -1247,9 +1247,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1259,7 +1259,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
         }
         if (partsName == "GEARBOX")
         {
@@ -1277,9 +1277,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1289,7 +1289,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "NITROUS OXIDE")
@@ -1308,9 +1308,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1320,7 +1320,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "TURBOCHARGER")
@@ -1339,9 +1339,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1351,7 +1351,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "SUPERCHARGER")
@@ -1370,9 +1370,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1382,7 +1382,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "STEERING SYSTEM")
@@ -1401,9 +1401,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1413,7 +1413,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "TIRES")
@@ -1432,9 +1432,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1444,7 +1444,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "SUSPENSIONS")
@@ -1463,9 +1463,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1475,7 +1475,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
         }
         if (partsName == "BRAKES")
@@ -1496,9 +1496,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1508,7 +1508,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
 
         }
@@ -1529,9 +1529,9 @@ public partial class TuningManager : MonoBehaviour
 
                 currentArrayNumber = 0;
                 currentArrayNumberToRemember = 0;
-                perfPackageProperties.packageNumberLabel.text = "" + ((int)selectedPerformanceLevel + i);
-                perfPackageProperties.packageNameLabel.text = PackageSelectorName((int)selectedPerformanceLevel + i, (int)selectedStockLevel-(int)selectedPerformanceLevel);
-                if (TheManager.performancePackRequiredLevel((int)selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + ((int)selectedPerformanceLevel + i) + "Unlocked") == 1)
+                perfPackageProperties.packageNumberLabel.text = "" + (selectedPerformanceLevel + i);
+                perfPackageProperties.packageNameLabel.text = PackageSelectorName(selectedPerformanceLevel + i, selectedStockLevel-selectedPerformanceLevel);
+                if (TheManager.performancePackRequiredLevel(selectedPerformanceLevel + i) <= TheManager.currentEventLevel(TheManager.currentLeague(TheManager.currentCup())) || PlayerPrefs.GetInt(TheManager.currentPlayerName + TheManager.currentCar + currentPartsName + (selectedPerformanceLevel + i) + "Unlocked") == 1)
                 {
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
@@ -1541,7 +1541,7 @@ public partial class TuningManager : MonoBehaviour
                     perfPackageProperties.lockedParent.SetActive(false);
                 }
             }
-            SetPerformancePackageNames((int)selectedPerformanceLevel, (int)selectedStockLevel-(int)selectedPerformanceLevel);
+            SetPerformancePackageNames(selectedPerformanceLevel, selectedStockLevel-selectedPerformanceLevel);
 
 
         }

@@ -512,7 +512,7 @@ public partial class TuningManager : MonoBehaviour {
 
         // The parts keeper prefab is loaded by car ID. The parts pivot and roof scoop anchor below
         // come from it, so it must be created first.
-        currentPartKeeperObject = Instantiate(Resources.Load<GameObject>("CarPartsSimple/"  + TheManager.currentCarID + "_PartsSimple"), partsPosition.transform.position, Quaternion.identity) as GameObject;
+        currentPartKeeperObject = Instantiate(Resources.Load<GameObject>("CarPartsSimple/"  + TheManager.currentCarID + "_PartsSimple"), partsPosition.transform.position, Quaternion.identity);
         // The parts keeper is read from the instantiated copy, not the prefab, so positions refer
         // to scene objects.
         currentPartKeeper = currentPartKeeperObject.GetComponent<PartKeeperSimple>();
@@ -525,7 +525,7 @@ public partial class TuningManager : MonoBehaviour {
         backBumpers = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/BackBumpers/");
         for (i = 0; i < backBumpers.Length; i++)
         {
-            backBumpers[i] = Instantiate(backBumpers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            backBumpers[i] = Instantiate(backBumpers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (backBumpers[i].GetComponent<PartProperties>().partNo != TheManager.currentBackBumperID)
             {
                 backBumpers[i].SetActive(false);
@@ -535,7 +535,7 @@ public partial class TuningManager : MonoBehaviour {
         frontBumpers = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/FrontBumpers/");
         for (i = 0; i < frontBumpers.Length; i++)
         {
-            frontBumpers[i] = Instantiate(frontBumpers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            frontBumpers[i] = Instantiate(frontBumpers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (frontBumpers[i].GetComponent<PartProperties>().partNo != TheManager.currentFrontBumperID)
             {
                 frontBumpers[i].SetActive(false);
@@ -545,7 +545,7 @@ public partial class TuningManager : MonoBehaviour {
         hoods = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/Hoods/");
         for (i = 0; i < hoods.Length; i++)
         {
-            hoods[i] = Instantiate(hoods[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            hoods[i] = Instantiate(hoods[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (hoods[i].GetComponent<PartProperties>().partNo != TheManager.currentHoodID)
             {
                 hoods[i].SetActive(false);
@@ -558,7 +558,7 @@ public partial class TuningManager : MonoBehaviour {
         sidePanels = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/SidePanels/");
         for (i = 0; i < sidePanels.Length; i++)
         {
-            sidePanels[i] = Instantiate(sidePanels[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            sidePanels[i] = Instantiate(sidePanels[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (sidePanels[i].GetComponent<PartProperties>().partNo != TheManager.currentSidePanelID)
             {
                 sidePanels[i].SetActive(false);
@@ -568,7 +568,7 @@ public partial class TuningManager : MonoBehaviour {
         wideBodies = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/WideBodies/");
         for (i = 0; i < wideBodies.Length; i++)
         {
-            wideBodies[i] = Instantiate(wideBodies[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            wideBodies[i] = Instantiate(wideBodies[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (wideBodies[i].GetComponent<PartProperties>().partNo != TheManager.currentWideBodyID)
             {
                 wideBodies[i].SetActive(false);
@@ -586,7 +586,7 @@ public partial class TuningManager : MonoBehaviour {
         roofScoops = Resources.LoadAll<GameObject>("CarParts/RoofScoops/");
         for (i = 0; i < roofScoops.Length; i++)
         {
-            roofScoops[i] = Instantiate(roofScoops[i], roofScoopPosition.position, roofScoopPosition.rotation, roofScoopPosition)as GameObject;
+            roofScoops[i] = Instantiate(roofScoops[i], roofScoopPosition.position, roofScoopPosition.rotation, roofScoopPosition);
 			// Scale is reset to one so the scoop keeps its own size under the anchor's scale.
 			roofScoops[i].transform.localScale = Vector3.one;
             if (roofScoops[i].GetComponent<PartProperties>().partNo != TheManager.currentRoofScoopID)
@@ -597,7 +597,7 @@ public partial class TuningManager : MonoBehaviour {
 		spoilers = Resources.LoadAll<GameObject>("CarParts/" + TheManager.currentCarID + "/Spoilers/");
         for (i = 0; i < spoilers.Length; i++)
         {
-            spoilers[i] = Instantiate(spoilers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+            spoilers[i] = Instantiate(spoilers[i], partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
             if (spoilers[i].GetComponent<PartProperties>().partNo != TheManager.currentSpoilerID)
             {
                 spoilers[i].SetActive(false);
@@ -609,9 +609,9 @@ public partial class TuningManager : MonoBehaviour {
 		windowsParent = Instantiate (Resources.Load<GameObject> ("CarParts/" + TheManager.currentCarID + "/Windows/WindowsParent"), partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
 		windowsParent.SetActive(true);
 
-        carShadowParent = Instantiate(Resources.Load<GameObject>("CarShadows/" + TheManager.currentCarID), currentPartKeeperObject.transform.position, Quaternion.identity, currentPartKeeperObject.transform) as GameObject;
+        carShadowParent = Instantiate(Resources.Load<GameObject>("CarShadows/" + TheManager.currentCarID), currentPartKeeperObject.transform.position, Quaternion.identity, currentPartKeeperObject.transform);
 
-		carLedParent = Instantiate(Resources.Load<GameObject>("CarLeds/" + TheManager.currentCarID), partsPivot.transform.position, Quaternion.identity, partsPivot.transform) as GameObject;
+		carLedParent = Instantiate(Resources.Load<GameObject>("CarLeds/" + TheManager.currentCarID), partsPivot.transform.position, Quaternion.identity, partsPivot.transform);
 		carLedProjector = carLedParent.GetComponentInChildren<Projector>();
         // Enlarges the LED projection by 1.2×. For example, a size of 2 becomes 2.4.
         carLedProjector.orthographicSize *= 1.2f;
@@ -696,7 +696,7 @@ public partial class TuningManager : MonoBehaviour {
 
 		// The league icon prefab is chosen by event level number, which comes from the league for
 		// the player's cup count.
-		leagueIcon = Instantiate(Resources.Load<GameObject>("Misc/LeagueIcons/" + currentEventLevel),leagueIconPosition.position,Quaternion.identity,leagueIconPosition) as GameObject;
+		leagueIcon = Instantiate(Resources.Load<GameObject>("Misc/LeagueIcons/" + currentEventLevel),leagueIconPosition.position,Quaternion.identity,leagueIconPosition);
 		leagueIcon.transform.localScale = Vector3.one; 
 		// The icon's first child is scaled to 0.8 so it fits the frame.
 		leagueIcon.transform.GetChild(0).localScale = new Vector3(0.8f,0.8f,0.8f);
