@@ -585,8 +585,8 @@ public partial class TuningManager : MonoBehaviour {
 
         if (currentTuningType == "BodyParts")
         {
-            // Selector dots are 80 units apart.
-            iTween.MoveTo(partSelectorDots, iTween.Hash("y", (currentArrayNumber * 80), "time", 0.5, "isLocal", true));
+            // Selector dots are dotDistance units apart.
+            iTween.MoveTo(partSelectorDots, iTween.Hash("y", (currentArrayNumber * dotDistance), "time", 0.5, "isLocal", true));
             if (!rimEditing)
             {
                 UpdateShowingPart();
@@ -628,7 +628,7 @@ public partial class TuningManager : MonoBehaviour {
 
         if (currentTuningType == "Visual")
         {
-            iTween.MoveTo(partSelectorDots, iTween.Hash("y", (currentArrayNumber * 80), "time", 0.5, "isLocal", true));
+            iTween.MoveTo(partSelectorDots, iTween.Hash("y", (currentArrayNumber * dotDistance), "time", 0.5, "isLocal", true));
             UpdateShowingTexture();
 
 
