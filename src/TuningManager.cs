@@ -470,11 +470,6 @@ public partial class TuningManager : MonoBehaviour {
 	
 	
 	private int count;
-	private static Dictionary<string, int> ld;
-	private static Dictionary<string, int> le;
-	private static Dictionary<string, int> lf;
-	private static Dictionary<string, int> lg;
-	private static Dictionary<string, int> lh;
 	
 	
 	private void Awake() 
